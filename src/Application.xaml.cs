@@ -2,13 +2,11 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Media.Animation;
 using Microsoft.Phone.Controls;
 using Microsoft.Phone.Shell;
 using System.Windows.Navigation;
 using System.Diagnostics;
 using Microsoft.Devices.Radio;
-using System.Windows.Resources;
 
 using System.Xml.Schema;
 

@@ -1,11 +1,8 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
 using System.Windows.Input;
-using System.Windows.Media.Animation;
 using Microsoft.Phone.Controls;
-using System.Windows.Resources;
 
 namespace Tube_Radio_FM
 {
