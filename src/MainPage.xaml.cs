@@ -1599,6 +1599,8 @@ namespace Tube_Radio_FM
                 textBlockSTname.Text = app.InputStation;
                 SelectedStationButton = Convert.ToByte(app.SelectedStation);
                 ActivateStationButton(SelectedStationButton);
+                // The name is written once; after that no name is pending.
+                app.InputStation = "<empty>";
             }
        
             // The constructor already copied row 0's position into StationButtonsPos, so writing
@@ -1618,7 +1620,6 @@ namespace Tube_Radio_FM
                 // one-time setup therefore runs only while app.startup is true: preset labels, the
                 // sync timer and the demo reset. Running it again would start a second timer with
                 // its own dt_Tick handler.
-                InitStationstasten();
                 DisplayTubeOn();
                 // The label shows the name stored in the row that LastStationButton points to.
                 textBlockSTname.Text = tubefmradioDataContext.TubeFmRadios[tubefmradioDataContext.TubeFmRadios[0].LastStationButton].StationName;
@@ -1652,6 +1653,9 @@ namespace Tube_Radio_FM
                     string mbtext = "The demo version has full functionality, but it can only save temporarily new frequencies on the station buttons.";
                     MessageBox.Show(mbtext, "demo version", MessageBoxButton.OK);
                 }
+
+                // The labels show the rows as they are after the demo reset.
+                InitStationstasten();
             }
 
             // The on or off state kept in App is reapplied each time the page loads, including
@@ -1701,8 +1705,8 @@ namespace Tube_Radio_FM
                 rectangle1.Visibility = Visibility.Collapsed;
                 e.Cancel = true;
             }
-
-            fmRadio.PowerMode = Microsoft.Devices.Radio.RadioPowerMode.Off;
+            // Only a Back that leaves the app switches the receiver off.
+            else fmRadio.PowerMode = Microsoft.Devices.Radio.RadioPowerMode.Off;
         }
 
         private void imageFMdial_ManipulationCompleted(object sender, System.Windows.Input.ManipulationCompletedEventArgs e)
