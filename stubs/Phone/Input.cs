@@ -42,17 +42,15 @@ namespace System.Windows.Navigation
 {
     public class NavigationEventArgs : EventArgs
     {
-        internal NavigationEventArgs(Uri uri, object content) { Uri = uri; Content = content; }
+        internal NavigationEventArgs(Uri uri) { Uri = uri; }
 
         public Uri Uri { get; private set; }
-        public object Content { get; private set; }
     }
 
     public class NavigationFailedEventArgs : EventArgs
     {
-        internal NavigationFailedEventArgs(Uri uri, Exception exception) { Uri = uri; Exception = exception; }
+        internal NavigationFailedEventArgs(Exception exception) { Exception = exception; }
 
-        public Uri Uri { get; private set; }
         public Exception Exception { get; private set; }
         public bool Handled { get; set; }
     }

@@ -290,7 +290,7 @@ namespace System.Data.Linq
 
     /// <summary>Answers a query over a table with LINQ to Objects over the table's rows, read when
     /// the query is enumerated.</summary>
-    internal sealed class InMemoryProvider : IQueryProvider
+    internal sealed class InMemoryProvider : ExpressionVisitor, IQueryProvider
     {
         private readonly object table;
         private readonly IQueryable rows;
@@ -301,28 +301,14 @@ namespace System.Data.Linq
             this.rows = rows;
         }
 
-        public IQueryable CreateQuery(Expression expression) { return rows.Provider.CreateQuery(Bind(expression)); }
-        public IQueryable<TElement> CreateQuery<TElement>(Expression expression) { return rows.Provider.CreateQuery<TElement>(Bind(expression)); }
-        public object Execute(Expression expression) { return rows.Provider.Execute(Bind(expression)); }
-        public TResult Execute<TResult>(Expression expression) { return rows.Provider.Execute<TResult>(Bind(expression)); }
+        public IQueryable CreateQuery(Expression expression) { return rows.Provider.CreateQuery(Visit(expression)); }
+        public IQueryable<TElement> CreateQuery<TElement>(Expression expression) { return rows.Provider.CreateQuery<TElement>(Visit(expression)); }
+        public object Execute(Expression expression) { return rows.Provider.Execute(Visit(expression)); }
+        public TResult Execute<TResult>(Expression expression) { return rows.Provider.Execute<TResult>(Visit(expression)); }
 
-        private Expression Bind(Expression expression) { return new Swap(table, rows).Visit(expression); }
-
-        private sealed class Swap : ExpressionVisitor
+        protected override Expression VisitConstant(ConstantExpression node)
         {
-            private readonly object table;
-            private readonly IQueryable rows;
-
-            public Swap(object table, IQueryable rows)
-            {
-                this.table = table;
-                this.rows = rows;
-            }
-
-            protected override Expression VisitConstant(ConstantExpression node)
-            {
-                return node.Value == table ? rows.Expression : node;
-            }
+            return node.Value == table ? rows.Expression : node;
         }
     }
 }

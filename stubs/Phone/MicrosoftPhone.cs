@@ -56,7 +56,7 @@ namespace Microsoft.Phone.Controls
             catch (Exception e)
             {
                 Exception cause = e is System.Reflection.TargetInvocationException ? e.InnerException : e;
-                var args = new NavigationFailedEventArgs(uri, cause);
+                var args = new NavigationFailedEventArgs(cause);
                 NavigationFailed?.Invoke(this, args);
                 if (args.Handled) return;
                 System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(cause).Throw();
@@ -77,7 +77,7 @@ namespace Microsoft.Phone.Controls
             Content = page;
             page.Parent = this;
             page.NavigationService = Service;
-            var args = new NavigationEventArgs(page.Source, page);
+            var args = new NavigationEventArgs(page.Source);
             page.OnNavigatedTo(args);
             Navigated?.Invoke(this, args);
             PhoneStandIn.Phone.RaiseInTree(page, "Loaded", new RoutedEventArgs());
