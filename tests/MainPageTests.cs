@@ -85,9 +85,7 @@ namespace TubeRadioFM.Tests
             Assert.Equal("1000", Tubes());
             Assert.Equal("manual tuning", Text("textBlockSTname"));
             Assert.False(Lit(1));
-            var row = Rows()[0];
-            Assert.Equal(0, row.LastStationButton);
-            Assert.Equal(100.0, row.Frequency);
+            AssertLastState(0, 100.0);
         }
 
         [Fact]
@@ -116,9 +114,7 @@ namespace TubeRadioFM.Tests
             Phone.Tap("imageFTr");
             Assert.Equal(88.7, Phone.Radio.Frequency);
             Assert.Equal("0887", Tubes());
-            var row = Rows()[0];
-            Assert.Equal(0, row.LastStationButton);
-            Assert.Equal(88.7, row.Frequency);
+            AssertLastState(0, 88.7);
         }
 
         [Fact]
@@ -144,9 +140,7 @@ namespace TubeRadioFM.Tests
             Assert.Equal("0920", Tubes());
             Assert.True(Lit(3));
             Assert.False(Lit(1));
-            var row = Rows()[0];
-            Assert.Equal(3, row.LastStationButton);
-            Assert.Equal(92.0, row.Frequency);
+            AssertLastState(3, 92.0);
         }
 
         [Fact]
@@ -218,9 +212,7 @@ namespace TubeRadioFM.Tests
             Assert.Equal("manual tuning", Text("textBlockSTname"));
             Assert.False(Lit(3));
             Assert.Equal("1000", Tubes());
-            var row = Rows()[0];
-            Assert.Equal(0, row.LastStationButton);
-            Assert.Equal(100.0, row.Frequency);
+            AssertLastState(0, 100.0);
         }
     }
 }

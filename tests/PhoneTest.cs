@@ -52,6 +52,14 @@ namespace TubeRadioFM.Tests
             return new TubeFmRadioDataContext(TubeFmRadioDataContext.DBConnectionString).TubeFmRadios.ToArray();
         }
 
+        /// <summary>Row 0 holds the last tuned state: the preset button (0: manual) and the frequency.</summary>
+        protected void AssertLastState(int button, double frequency)
+        {
+            var row = Rows()[0];
+            Assert.Equal(button, row.LastStationButton);
+            Assert.Equal(frequency, row.Frequency);
+        }
+
         public void Dispose()
         {
             if (!Phone.Closed) Phone.Quit();
