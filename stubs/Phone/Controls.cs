@@ -70,7 +70,7 @@ namespace System.Windows.Controls
         }
 
         public InputScope InputScope { get; set; }
-        public int SelectionLength { get; private set; }
+        internal int SelectionLength { get; private set; }
         public event EventHandler<TextChangedEventArgs> TextChanged;
 
         public void SelectAll() { SelectionLength = text.Length; }
