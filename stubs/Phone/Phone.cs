@@ -15,6 +15,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
+using System.Xml.Linq;
 using Microsoft.Devices.Radio;
 using Microsoft.Phone.Controls;
 using Microsoft.Phone.Shell;
@@ -47,8 +48,8 @@ namespace PhoneStandIn
         public List<EmailComposeTask> MailDrafts { get; } = new List<EmailComposeTask>();
         public int MarketplaceOpened { get; private set; }
 
-        /// <summary>Starts the app as the phone does: creates it, raises Launching and shows
-        /// /MainPage.xaml. What the phone shows besides the page (message boxes, the mail draft, the
+        /// <summary>Starts the app as the phone does: creates it, raises Launching and shows the
+        /// page that the default task of the app's manifest (WMAppManifest.xml) names. What the phone shows besides the page (message boxes, the mail draft, the
         /// Marketplace) goes to output.</summary>
         public static Phone Launch(Func<Application> createApp, string storeFolder, Action<string> output = null)
         {
@@ -61,14 +62,22 @@ namespace PhoneStandIn
             Directory.CreateDirectory(phone.StoreFolder);
             phone.Run(() =>
             {
-                createApp();
+                Application app = createApp();
                 Events.Raise(PhoneApplicationService.Current, "Launching", new LaunchingEventArgs());
-                phone.Frame.Service.Navigate(new Uri("/MainPage.xaml", UriKind.Relative));
+                phone.Frame.Service.Navigate(new Uri("/" + FirstPage(app.GetType().Assembly), UriKind.Relative));
             });
             return phone;
         }
 
         public FMRadio Radio { get { return FMRadio.Instance; } }
+
+        private static string FirstPage(Assembly app)
+        {
+            using (Stream manifest = app.GetManifestResourceStream("WMAppManifest.xml") ?? throw new InvalidOperationException("The app ships no WMAppManifest.xml"))
+            {
+                return (string)XDocument.Load(manifest).Descendants().Single(e => e.Name.LocalName == "DefaultTask").Attribute("NavigationPage");
+            }
+        }
 
         /// <summary>The named element on the page shown now.</summary>
         public T Find<T>(string name) where T : class
@@ -170,11 +179,17 @@ namespace PhoneStandIn
             return true;
         }
 
-        /// <summary>The hardware Back key: the page may cancel it; else the frame goes back, or the
-        /// app closes on the first page.</summary>
+        /// <summary>The hardware Back key: while the app is in the background it comes back
+        /// (Activated) and no page sees the key; else the page may cancel it, then the frame goes
+        /// back, or the app closes on the first page.</summary>
         public void Back()
         {
             Check();
+            if (!InForeground)
+            {
+                Resume();
+                return;
+            }
             Run(() =>
             {
                 var args = new CancelEventArgs();
