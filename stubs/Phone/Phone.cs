@@ -73,10 +73,8 @@ namespace PhoneStandIn
 
         private static string FirstPage(Assembly app)
         {
-            using (Stream manifest = app.GetManifestResourceStream("WMAppManifest.xml") ?? throw new InvalidOperationException("The app ships no WMAppManifest.xml"))
-            {
-                return (string)XDocument.Load(manifest).Descendants().Single(e => e.Name.LocalName == "DefaultTask").Attribute("NavigationPage");
-            }
+            XElement manifest = XamlLoader.Read(app, new Uri("/WMAppManifest.xml", UriKind.Relative));
+            return (string)manifest.Descendants().Single(e => e.Name.LocalName == "DefaultTask").Attribute("NavigationPage");
         }
 
         /// <summary>The named element on the page shown now.</summary>

@@ -57,14 +57,15 @@ namespace PhoneStandIn
             return assembly.GetType((string)Read(assembly, uri).Attribute(X + "Class"), true);
         }
 
-        private static XElement Read(Assembly assembly, Uri uri)
+        /// <summary>The root element of the XML that the assembly embeds at uri.</summary>
+        internal static XElement Read(Assembly assembly, Uri uri)
         {
             string path = uri.OriginalString.Split('?')[0];
             int component = path.IndexOf(";component/", StringComparison.Ordinal);
             if (component >= 0) path = path.Substring(component + ";component/".Length);
             using (var stream = assembly.GetManifestResourceStream(path.TrimStart('/')))
             {
-                if (stream == null) throw new InvalidOperationException("No XAML at " + uri);
+                if (stream == null) throw new InvalidOperationException("Nothing is embedded at " + uri);
                 return XDocument.Load(stream).Root;
             }
         }
