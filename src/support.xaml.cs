@@ -15,9 +15,6 @@ namespace Tube_Radio_FM
         public support()
         {
             InitializeComponent();
-            // The handler is tied to a static device event, but it acts only while the message box
-            // has focus.
-            DeviceStatus.KeyboardDeployedChanged += new EventHandler(DeviceStatus_KeyboardDeployedChanged);
         }
 
         /// <summary>
@@ -215,6 +212,11 @@ namespace Tube_Radio_FM
 
         private void PhoneApplicationPage_Loaded(object sender, RoutedEventArgs e)
         {
+            // The handler is tied to a static device event, but it acts only while the message box
+            // has focus. It is removed again when the page is unloaded, so no page left behind
+            // stays subscribed.
+            DeviceStatus.KeyboardDeployedChanged += new EventHandler(DeviceStatus_KeyboardDeployedChanged);
+
             System.Windows.Input.InputScope InputScopeEmail = new System.Windows.Input.InputScope();
             System.Windows.Input.InputScopeName InputNameEmail = new System.Windows.Input.InputScopeName();
             InputNameEmail.NameValue = System.Windows.Input.InputScopeNameValue.FullFilePath;
@@ -224,6 +226,11 @@ namespace Tube_Radio_FM
             // Focusing here raises GotFocus, which sizes the viewer for the keyboard as soon as
             // the page appears.
             MessageText.Focus();
+        }
+
+        private void PhoneApplicationPage_Unloaded(object sender, RoutedEventArgs e)
+        {
+            DeviceStatus.KeyboardDeployedChanged -= new EventHandler(DeviceStatus_KeyboardDeployedChanged);
         }
 
         private void buttonCancel_Click_1(object sender, RoutedEventArgs e)
