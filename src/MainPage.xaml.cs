@@ -46,6 +46,9 @@ namespace Tube_Radio_FM
         public MainPage()
         {
             InitializeComponent();
+            // dt1_Tick ends manual mode one second after a drag completes; one handler serves
+            // every drag.
+            dt1.Tick += new EventHandler(dt1_Tick);
 
             tubefmradioDataContext = new TubeFmRadioDataContext(TubeFmRadioDataContext.DBConnectionString);
             DataContext = tubefmradioDataContext;
@@ -1716,10 +1719,6 @@ namespace Tube_Radio_FM
 
             // Manuelle Einstellung beendet
             dt1.Interval = new TimeSpan(0, 0, 0, 1, 0);
-            // dt1_Tick ends manual mode one second after the drag completes. Removing it first
-            // keeps one handler on the timer however many drags there are.
-            dt1.Tick -= new EventHandler(dt1_Tick);
-            dt1.Tick += new EventHandler(dt1_Tick);
             dt1.Start();
         }
 
