@@ -53,7 +53,7 @@ namespace Tube_Radio_FM
 
         public bool gotoMarket { get; set; }
 
-        public bool rgeRadioOn { get; set; }
+        public bool radioOn { get; set; }
 
         public bool saveNewStationbutton { get; set; }
 
@@ -101,7 +101,7 @@ namespace Tube_Radio_FM
             app.imageOnOffLicht = false;
             app.gotoMarket = false;
             // Defaults to true, so the tuner is powered on at first launch.
-            app.rgeRadioOn = true;
+            app.radioOn = true;
             app.saveNewStationbutton = false;
 
 
@@ -137,7 +137,7 @@ namespace Tube_Radio_FM
             // FMRadio.Instance is the single tuner shared by the whole app; setting PowerMode
             // affects every page.
             FMRadio radio = FMRadio.Instance;
-            if (app.rgeRadioOn == true) 
+            if (app.radioOn == true) 
             {  
                 radio.PowerMode = RadioPowerMode.On;
             }
@@ -160,9 +160,9 @@ namespace Tube_Radio_FM
             App app = Application.Current as App;
             FMRadio radio = FMRadio.Instance;
             
-            // Deactivated always powers the tuner off, so the saved rgeRadioOn choice has to be
+            // Deactivated always powers the tuner off, so the saved radioOn choice has to be
             // applied again here.
-            if(app.rgeRadioOn == true)
+            if(app.radioOn == true)
             {
                    radio.PowerMode = RadioPowerMode.On;            
             }
@@ -185,8 +185,8 @@ namespace Tube_Radio_FM
         {
             App app = Application.Current as App;
             FMRadio radio = FMRadio.Instance;
-             // The tuner goes off whenever the app leaves the foreground, whatever rgeRadioOn
-             // says; rgeRadioOn itself is left untouched so Activated can restore it.
+             // The tuner goes off whenever the app leaves the foreground, whatever radioOn
+             // says; radioOn itself is left untouched so Activated can restore it.
              radio.PowerMode = RadioPowerMode.Off;
             // The purchase prompt is shown only to trial users and is skipped while gotoMarket is
             // set.

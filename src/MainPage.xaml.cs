@@ -221,16 +221,16 @@ namespace Tube_Radio_FM
             // The "000.0" format pads to three integer digits and rounds to one decimal, so every
             // frequency below 1000 has the fixed shape ddd.d. For example, 98.34 becomes "098.3"
             // and 100.0 stays "100.0". The digit picks below depend on this fixed width.
-            string ffff = Convert.ToString(freq.ToString("000.0"));
+            string frequencyText = Convert.ToString(freq.ToString("000.0"));
 
             // Characters 0 to 2 are the hundreds, tens and units digits, character 3 is the
             // decimal separator, and character 4 is the tenths digit, which is why index 3 is
             // skipped. For "098.3" the tubes show 0, 9, 8 and 3, so below 100 MHz the first tube
             // shows a glowing 0 rather than going dark.
-            byte n1 = Convert.ToByte(ffff.Substring(0, 1));
-            byte n2 = Convert.ToByte(ffff.Substring(1, 1));
-            byte n3 = Convert.ToByte(ffff.Substring(2, 1));
-            byte n5 = Convert.ToByte(ffff.Substring(4, 1));
+            byte n1 = Convert.ToByte(frequencyText.Substring(0, 1));
+            byte n2 = Convert.ToByte(frequencyText.Substring(1, 1));
+            byte n3 = Convert.ToByte(frequencyText.Substring(2, 1));
+            byte n5 = Convert.ToByte(frequencyText.Substring(4, 1));
 
             // Manuelle Einstellung des Radioempfängers
             if (fmRadio.PowerMode == Microsoft.Devices.Radio.RadioPowerMode.On && 
@@ -242,7 +242,7 @@ namespace Tube_Radio_FM
                 // fine-tune buttons) do not feed the receiver again. LayoutUpdated fires on every
                 // layout pass, not only on scrolling. Parsing the rounded string hands the
                 // receiver a value in 0.1 MHz steps.
-                fmRadio.Frequency = Convert.ToDouble(ffff);
+                fmRadio.Frequency = Convert.ToDouble(frequencyText);
             }
 
             DisplayNumberTube1(n1);
@@ -1087,7 +1087,7 @@ namespace Tube_Radio_FM
 
         /// <summary>
         /// With the radio off, the dial, presets and fine-tune buttons stop taking touches.
-        /// app.rgeRadioOn carries the state to PhoneApplicationPage_Loaded_1, which reapplies it on
+        /// app.radioOn carries the state to PhoneApplicationPage_Loaded_1, which reapplies it on
         /// return.
         /// </summary>
         private void DisplayTubeOff()
@@ -1129,7 +1129,7 @@ namespace Tube_Radio_FM
 
             imagePos4.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("Images/r_leer.png", UriKind.Relative));
             textBlockSTname.Text = "radio off";
-            OnOff = "off"; app.rgeRadioOn = false;
+            OnOff = "off"; app.radioOn = false;
         }
 
 
@@ -1180,7 +1180,7 @@ namespace Tube_Radio_FM
             ActivateStationButton(SelectedStationButton);
 
             imagePos4.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("Images/r_punkt.png", UriKind.Relative));
-            OnOff = "on"; app.rgeRadioOn = true;
+            OnOff = "on"; app.radioOn = true;
         }
 
         /// <summary>
@@ -1317,9 +1317,9 @@ namespace Tube_Radio_FM
             App app = Application.Current as App;
 
             // Update database
-            TubeFmRadio tmp = tubefmradioDataContext.TubeFmRadios[0];
-            tmp.LastStationButton = SelectedStationbutton;
-            tmp.Frequency = SelectedFrequency;
+            TubeFmRadio settingsRow = tubefmradioDataContext.TubeFmRadios[0];
+            settingsRow.LastStationButton = SelectedStationbutton;
+            settingsRow.Frequency = SelectedFrequency;
             tubefmradioDataContext.SubmitChanges();
         }
         private void UpdateDatabaseSettings()
@@ -1663,7 +1663,7 @@ namespace Tube_Radio_FM
 
             // The on or off state kept in App is reapplied each time the page loads, including
             // after a return from another page.
-            if (app.rgeRadioOn == true)
+            if (app.radioOn == true)
                 fmRadio.PowerMode = Microsoft.Devices.Radio.RadioPowerMode.On;
             else
                 fmRadio.PowerMode = Microsoft.Devices.Radio.RadioPowerMode.Off;
@@ -1678,7 +1678,7 @@ namespace Tube_Radio_FM
             fmRadio.Frequency = tubefmradioDataContext.TubeFmRadios[tubefmradioDataContext.TubeFmRadios[0].LastStationButton].Frequency;
             Scv.ScrollToHorizontalOffset((tubefmradioDataContext.TubeFmRadios[tubefmradioDataContext.TubeFmRadios[0].LastStationButton].Frequency - MinFreq) * DispQuot);
 
-            if (app.rgeRadioOn == true)
+            if (app.radioOn == true)
             {
                 // The Hold handlers set saveNewStationbutton. On return from the input page, the
                 // preset just edited is lit instead of the stored last button, and the flag is

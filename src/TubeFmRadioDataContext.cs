@@ -23,9 +23,9 @@ namespace Tube_Radio_FM
 
             // The deferred query runs once when copied below, so later table changes don't reach
             // this list.
-            IQueryable<TubeFmRadio> albumsInDB = from TubeFmRadio tubefmradio in TubeFmRadioTable select tubefmradio;
+            IQueryable<TubeFmRadio> tubefmradiosInDB = from TubeFmRadio tubefmradio in TubeFmRadioTable select tubefmradio;
 
-            TubeFmRadios = new ObservableCollection<TubeFmRadio>(albumsInDB);
+            TubeFmRadios = new ObservableCollection<TubeFmRadio>(tubefmradiosInDB);
         }
 
         public ObservableCollection<TubeFmRadio> TubeFmRadios
