@@ -221,7 +221,7 @@ namespace Tube_Radio_FM
             // The "000.0" format pads to three integer digits and rounds to one decimal, so every
             // frequency below 1000 has the fixed shape ddd.d. For example, 98.34 becomes "098.3"
             // and 100.0 stays "100.0". The digit picks below depend on this fixed width.
-            string frequencyText = Convert.ToString(freq.ToString("000.0"));
+            string frequencyText = freq.ToString("000.0");
 
             // Characters 0 to 2 are the hundreds, tens and units digits, character 3 is the
             // decimal separator, and character 4 is the tenths digit, which is why index 3 is
@@ -930,14 +930,14 @@ namespace Tube_Radio_FM
         {
             // "#00.0" drops the leading zero that the tube format "000.0" keeps, so 88.6 shows as
             // "88.6" and 102.5 as "102.5". Label n always shows row n.
-            textBlockST1.Text = Convert.ToString(tubefmradioDataContext.TubeFmRadios[1].Frequency.ToString("#00.0"));
-            textBlockST2.Text = Convert.ToString(tubefmradioDataContext.TubeFmRadios[2].Frequency.ToString("#00.0"));
-            textBlockST3.Text = Convert.ToString(tubefmradioDataContext.TubeFmRadios[3].Frequency.ToString("#00.0"));
-            textBlockST4.Text = Convert.ToString(tubefmradioDataContext.TubeFmRadios[4].Frequency.ToString("#00.0"));
-            textBlockST5.Text = Convert.ToString(tubefmradioDataContext.TubeFmRadios[5].Frequency.ToString("#00.0"));
-            textBlockST6.Text = Convert.ToString(tubefmradioDataContext.TubeFmRadios[6].Frequency.ToString("#00.0"));
-            textBlockST7.Text = Convert.ToString(tubefmradioDataContext.TubeFmRadios[7].Frequency.ToString("#00.0"));
-            textBlockST8.Text = Convert.ToString(tubefmradioDataContext.TubeFmRadios[8].Frequency.ToString("#00.0"));
+            textBlockST1.Text = tubefmradioDataContext.TubeFmRadios[1].Frequency.ToString("#00.0");
+            textBlockST2.Text = tubefmradioDataContext.TubeFmRadios[2].Frequency.ToString("#00.0");
+            textBlockST3.Text = tubefmradioDataContext.TubeFmRadios[3].Frequency.ToString("#00.0");
+            textBlockST4.Text = tubefmradioDataContext.TubeFmRadios[4].Frequency.ToString("#00.0");
+            textBlockST5.Text = tubefmradioDataContext.TubeFmRadios[5].Frequency.ToString("#00.0");
+            textBlockST6.Text = tubefmradioDataContext.TubeFmRadios[6].Frequency.ToString("#00.0");
+            textBlockST7.Text = tubefmradioDataContext.TubeFmRadios[7].Frequency.ToString("#00.0");
+            textBlockST8.Text = tubefmradioDataContext.TubeFmRadios[8].Frequency.ToString("#00.0");
         }
 
         // Datenbankaktionen - Datenbank und Erststammsender anlegen
@@ -1314,8 +1314,6 @@ namespace Tube_Radio_FM
         /// </summary>
         private void UpdateDatabaseSelectedFreq(int SelectedStationbutton, double SelectedFrequency)
         {
-            App app = Application.Current as App;
-
             // Update database
             TubeFmRadio settingsRow = tubefmradioDataContext.TubeFmRadios[0];
             settingsRow.LastStationButton = SelectedStationbutton;
@@ -1330,14 +1328,12 @@ namespace Tube_Radio_FM
             // its App field holds something else, so an unset field never overwrites row 0.
             if (app.StationButtonsPos != "<empty>")
             {
-                TubeFmRadio tmp1 = tubefmradioDataContext.TubeFmRadios[0];
-                tmp1.StationButtonsPosition = app.StationButtonsPos;
+                tubefmradioDataContext.TubeFmRadios[0].StationButtonsPosition = app.StationButtonsPos;
                 tubefmradioDataContext.SubmitChanges();
             }
             if (app.StartupScreendisplay != "<empty>")
             {
-                TubeFmRadio tmp2 = tubefmradioDataContext.TubeFmRadios[0];
-                tmp2.DisplayStartupscreen = app.StartupScreendisplay;
+                tubefmradioDataContext.TubeFmRadios[0].DisplayStartupscreen = app.StartupScreendisplay;
                 tubefmradioDataContext.SubmitChanges();
             }
         }
@@ -1373,8 +1369,7 @@ namespace Tube_Radio_FM
         /// </summary>
         private void imageST1_Hold(object sender, System.Windows.Input.GestureEventArgs e)
         {
-            App app;
-            app = Application.Current as App;
+            App app = Application.Current as App;
             // SelectedStation carries the preset's row number as text. OnNavigatedTo and
             // PhoneApplicationPage_Loaded_1 parse it back with Convert.ToInt32 and Convert.ToByte,
             // so it must be one of "1" to "8".
@@ -1387,36 +1382,33 @@ namespace Tube_Radio_FM
             // the receiver's current frequency in row 1 under the name the row already has, and
             // the label shows the new frequency at once.
             UpdateDatabase(1, fmRadio.Frequency, app.InputStation);
-            textBlockST1.Text = Convert.ToString(tubefmradioDataContext.TubeFmRadios[1].Frequency.ToString("#00.0"));
+            textBlockST1.Text = tubefmradioDataContext.TubeFmRadios[1].Frequency.ToString("#00.0");
         }
         private void imageST2_Hold(object sender, System.Windows.Input.GestureEventArgs e)
         {
-            App app;
-            app = Application.Current as App;
+            App app = Application.Current as App;
             app.SelectedStation = "2";
             app.saveNewStationbutton = true;
             app.InputStation = tubefmradioDataContext.TubeFmRadios[2].StationName;
             NavigationService.Navigate(new Uri("/inputstationbutton.xaml?", UriKind.Relative));
 
             UpdateDatabase(2, fmRadio.Frequency, app.InputStation);
-            textBlockST2.Text = Convert.ToString(tubefmradioDataContext.TubeFmRadios[2].Frequency.ToString("#00.0"));
+            textBlockST2.Text = tubefmradioDataContext.TubeFmRadios[2].Frequency.ToString("#00.0");
         }
         private void imageST3_Hold(object sender, System.Windows.Input.GestureEventArgs e)
         {
-            App app;
-            app = Application.Current as App;
+            App app = Application.Current as App;
             app.SelectedStation = "3";
             app.saveNewStationbutton = true;
             app.InputStation = tubefmradioDataContext.TubeFmRadios[3].StationName;
             NavigationService.Navigate(new Uri("/inputstationbutton.xaml?", UriKind.Relative));
 
             UpdateDatabase(3, fmRadio.Frequency, app.InputStation);
-            textBlockST3.Text = Convert.ToString(tubefmradioDataContext.TubeFmRadios[3].Frequency.ToString("#00.0"));
+            textBlockST3.Text = tubefmradioDataContext.TubeFmRadios[3].Frequency.ToString("#00.0");
         }
         private void imageST4_Hold(object sender, System.Windows.Input.GestureEventArgs e)
         {
-            App app;
-            app = Application.Current as App;
+            App app = Application.Current as App;
             app.SelectedStation = "4";
             app.saveNewStationbutton = true;
 
@@ -1424,12 +1416,11 @@ namespace Tube_Radio_FM
             NavigationService.Navigate(new Uri("/inputstationbutton.xaml?", UriKind.Relative));
 
             UpdateDatabase(4, fmRadio.Frequency, app.InputStation);
-            textBlockST4.Text = Convert.ToString(tubefmradioDataContext.TubeFmRadios[4].Frequency.ToString("#00.0"));
+            textBlockST4.Text = tubefmradioDataContext.TubeFmRadios[4].Frequency.ToString("#00.0");
         }
         private void imageST5_Hold(object sender, System.Windows.Input.GestureEventArgs e)
         {
-            App app;
-            app = Application.Current as App;
+            App app = Application.Current as App;
             app.SelectedStation = "5";
             app.saveNewStationbutton = true;
 
@@ -1437,43 +1428,40 @@ namespace Tube_Radio_FM
             NavigationService.Navigate(new Uri("/inputstationbutton.xaml?", UriKind.Relative));
 
             UpdateDatabase(5, fmRadio.Frequency, app.InputStation);
-            textBlockST5.Text = Convert.ToString(tubefmradioDataContext.TubeFmRadios[5].Frequency.ToString("#00.0"));
+            textBlockST5.Text = tubefmradioDataContext.TubeFmRadios[5].Frequency.ToString("#00.0");
         }
         private void imageST6_Hold(object sender, System.Windows.Input.GestureEventArgs e)
         {
-            App app;
-            app = Application.Current as App;
+            App app = Application.Current as App;
             app.SelectedStation = "6";
             app.saveNewStationbutton = true;
             app.InputStation = tubefmradioDataContext.TubeFmRadios[6].StationName;
             NavigationService.Navigate(new Uri("/inputstationbutton.xaml?", UriKind.Relative));
 
             UpdateDatabase(6, fmRadio.Frequency, app.InputStation);
-            textBlockST6.Text = Convert.ToString(tubefmradioDataContext.TubeFmRadios[6].Frequency.ToString("#00.0"));
+            textBlockST6.Text = tubefmradioDataContext.TubeFmRadios[6].Frequency.ToString("#00.0");
         }
         private void imageST7_Hold(object sender, System.Windows.Input.GestureEventArgs e)
         {
-            App app;
-            app = Application.Current as App;
+            App app = Application.Current as App;
             app.SelectedStation = "7";
             app.saveNewStationbutton = true;
             app.InputStation = tubefmradioDataContext.TubeFmRadios[7].StationName;
             NavigationService.Navigate(new Uri("/inputstationbutton.xaml?", UriKind.Relative));
 
             UpdateDatabase(7, fmRadio.Frequency, app.InputStation);
-            textBlockST7.Text = Convert.ToString(tubefmradioDataContext.TubeFmRadios[7].Frequency.ToString("#00.0"));
+            textBlockST7.Text = tubefmradioDataContext.TubeFmRadios[7].Frequency.ToString("#00.0");
         }
         private void imageST8_Hold(object sender, System.Windows.Input.GestureEventArgs e)
         {
-            App app;
-            app = Application.Current as App;
+            App app = Application.Current as App;
             app.SelectedStation = "8";
             app.saveNewStationbutton = true;
             app.InputStation = tubefmradioDataContext.TubeFmRadios[8].StationName;
             NavigationService.Navigate(new Uri("/inputstationbutton.xaml?", UriKind.Relative));
 
             UpdateDatabase(8, fmRadio.Frequency, app.InputStation);
-            textBlockST8.Text = Convert.ToString(tubefmradioDataContext.TubeFmRadios[8].Frequency.ToString("#00.0"));
+            textBlockST8.Text = tubefmradioDataContext.TubeFmRadios[8].Frequency.ToString("#00.0");
         }
 
         /// <summary>
@@ -1582,8 +1570,7 @@ namespace Tube_Radio_FM
         protected override void OnNavigatedTo(System.Windows.Navigation.NavigationEventArgs e)
         {
             base.OnNavigatedTo(e);
-            App app;
-            app = Application.Current as App;
+            App app = Application.Current as App;
 
             if ((Application.Current as App).IsTrial == true)
             {
@@ -1714,9 +1701,6 @@ namespace Tube_Radio_FM
 
         private void imageFMdial_ManipulationCompleted(object sender, System.Windows.Input.ManipulationCompletedEventArgs e)
         {
-            App app;
-            app = Application.Current as App;
-
             // Manuelle Einstellung beendet
             dt1.Interval = new TimeSpan(0, 0, 0, 1, 0);
             dt1.Start();
@@ -1755,7 +1739,7 @@ namespace Tube_Radio_FM
             double TuningFrequency = fmRadio.Frequency;
 
             TuningFrequency -= Convert.ToDouble("0.10");
-            string TuningFrequencyString = Convert.ToString(TuningFrequency.ToString("000.0"));
+            string TuningFrequencyString = TuningFrequency.ToString("000.0");
             TuningFrequency = Convert.ToDouble(TuningFrequencyString);
 
             // A step below MinFreq is dropped and the receiver keeps its frequency, so at 87.5 in
@@ -1782,7 +1766,7 @@ namespace Tube_Radio_FM
             double TuningFrequency = fmRadio.Frequency;
 
             TuningFrequency += Convert.ToDouble("0.10");
-            string TuningFrequencyString = Convert.ToString(TuningFrequency.ToString("000.0"));
+            string TuningFrequencyString = TuningFrequency.ToString("000.0");
             TuningFrequency = Convert.ToDouble(TuningFrequencyString);
 
             // This is the upper bound counterpart: at 108.0 in Europe a press computes 108.1 and
